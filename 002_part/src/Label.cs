@@ -299,3 +299,10 @@ public class Label : MonoBehaviour
         }
     }
 }
+
+/// <summary>
+/// Label languages, in the order of the texts of an XML entry.
+/// </summary>
+public enum labelLanguage { English, French, Arabic }
+
+public enum View { Free, Atlas, Quiz }

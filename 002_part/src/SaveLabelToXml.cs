@@ -89,3 +89,8 @@ public class SaveLabelToXML : MonoBehaviour
         xmlDoc.Save("Assets/Resources/" + xmlTextAsset.name + ".xml");
     }
 }
+
+/// <summary>
+/// Where the script sits: on the label's own object, or on the anchor below the label.
+/// </summary>
+public enum LType { Body, Anchor }
