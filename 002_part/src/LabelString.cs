@@ -10,11 +10,14 @@ public class LabelString : MonoBehaviour {
 
 	void Awake ()
     {
+        body = GameObject.FindGameObjectWithTag("Body").transform;
+        scaleOffset = body.parent.localScale.y;
+        CreateLabelString(transform);
 	}
 
     void CreateLabelString(Transform labelPosition)
     {
-        GameObject line_prefab = Instantiate(Resources.Load("LabelString")) as GameObject;
+        GameObject line_prefab = Instantiate(Resources.Load("Label String")) as GameObject;
         Transform labelString = line_prefab.transform;
         labelString.parent = labelPosition;
         labelString.position = labelPosition.position;
@@ -24,7 +27,7 @@ public class LabelString : MonoBehaviour {
         float dist = difference.magnitude / 2.0f;
         labelString.rotation = Quaternion.LookRotation(difference);
         labelString.Rotate(new Vector3(90, 0, 0));
-        // scaleOffset is never set in this class and stays zero, so this divide gives infinity.
+        // Divided by the body's starting scale, set in Awake as in Label.
         labelString.localScale = new Vector3(0.001f, dist / scaleOffset, 0.001f);
         labelString.Translate(Vector3.up * dist);
     }
