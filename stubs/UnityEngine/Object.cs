@@ -28,8 +28,6 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type) =>
             Engine.components.FirstOrDefault(c => type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
-
-        public override string ToString() => name;
     }
 
     public class GameObject : Object
@@ -120,7 +118,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get => up; set => SetParent(value); }
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
