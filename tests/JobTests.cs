@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -171,7 +172,8 @@ public class JobTests : SceneTest
             Assert.Equal(xml.xmlLabels[1], quiz.questionPanel.GetComponentInChildren<Text>().text);
             var hotspot = Find("Canvas/Quiz Hotspots/" + answer);
             Near(Camera.main.WorldToScreenPoint(Find(Labels + answer).transform.GetChild(0).position), hotspot.transform.position);
-            Run("click Canvas/Quiz Hotspots/" + answer);
+            // A second tap before the next set counts neither as an answer nor a question.
+            Run("click Canvas/Quiz Hotspots/" + answer, "click Canvas/Quiz Hotspots/" + hotspots.First(h => h != answer));
             Assert.Equal(quiz.greenColor, hotspot.GetComponent<Image>().color);
             Assert.Equal(quiz.redColor, Get<Image>("Canvas/Quiz Hotspots/" + hotspots.First(h => h != answer)).color);
             Run("frames 5");
@@ -185,11 +187,15 @@ public class JobTests : SceneTest
     [Fact]
     public void SavingAMovedLabelWritesItsAnchorPositionToTheLabelsFile()
     {
+        // On a device with a comma decimal the file is read and written as on any other.
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+        Start();
+        Near(new Vector3(0.28f, 1.2f, 0.05f), Find(Labels + "Biceps/Anchor").transform.position);
         Run("frames 1", "drag LabelCanvas/Biceps 600 450", "call " + Labels + "Biceps/Anchor SaveLabelToXML.WriteToXml");
         var anchor = Find(Labels + "Biceps/Anchor").transform.localPosition;
         var position = System.Xml.Linq.XDocument.Load(LabelsFile).Descendants("Label")
             .First(l => (string)l.Element("English") == "Biceps").Element("Position");
-        Assert.Equal(new[] { anchor.x.ToString(), anchor.y.ToString(), anchor.z.ToString() },
+        Assert.Equal(new[] { anchor.x, anchor.y, anchor.z }.Select(v => v.ToString(CultureInfo.InvariantCulture)),
             new[] { "x", "y", "z" }.Select(n => (string)position.Element(n)));
         Assert.NotEqual("0.28", (string)position.Element("x"));
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -16,6 +17,7 @@ public abstract class SceneTest : IDisposable
     protected readonly StringWriter log = new StringWriter();
     readonly TextWriter output = Console.Out;
     readonly string home = Environment.CurrentDirectory;
+    readonly CultureInfo culture = CultureInfo.CurrentCulture;
     readonly string folder = Directory.CreateTempSubdirectory("atlas").FullName;
 
     protected string LabelsFile => Path.Combine(folder, "Assets/Resources/Labels.xml");
@@ -56,6 +58,7 @@ public abstract class SceneTest : IDisposable
     {
         Console.SetOut(output);
         Environment.CurrentDirectory = home;
+        CultureInfo.CurrentCulture = culture;
         Directory.Delete(folder, true);
     }
 }

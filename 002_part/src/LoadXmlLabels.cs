@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 
 /// <summary>
@@ -24,12 +25,11 @@ public class XmlLabel
             // nodes sets the language index.
             if (label.Name == "Position")
             {
-                // Parsing uses the current culture, so a comma-decimal locale can misread these
-                // values.
+                // Written with a dot decimal in any culture, as SaveLabelToXML writes them.
                 anchorPosition = new Vector3(
-                    float.Parse(label.SelectSingleNode("x").InnerText),
-                    float.Parse(label.SelectSingleNode("y").InnerText),
-                    float.Parse(label.SelectSingleNode("z").InnerText)
+                    float.Parse(label.SelectSingleNode("x").InnerText, CultureInfo.InvariantCulture),
+                    float.Parse(label.SelectSingleNode("y").InnerText, CultureInfo.InvariantCulture),
+                    float.Parse(label.SelectSingleNode("z").InnerText, CultureInfo.InvariantCulture)
                     );
             }
             else

@@ -71,6 +71,10 @@ public class Quiz : MonoBehaviour
 	/// <param name="answerHotspot">Button selected from choices by the user</param>
     public void QuizProceed(GameObject answerHotspot)
     {
+        // A second tap before the next set is built is not counted again.
+        if (IsInvoking())
+            return;
+
         // Counted before the check below. After the fifth answer it reaches 6, which is past
         // quizLength, so the score is shown.
         currentQuestion++;

@@ -1,4 +1,5 @@
 using System.Xml;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -46,13 +47,13 @@ public class SaveLabelToXML : MonoBehaviour
                             switch (pos.Name)
                             { 
                                 case "x":
-                                    pos.InnerText = transform.localPosition.x.ToString();
+                                    pos.InnerText = transform.localPosition.x.ToString(CultureInfo.InvariantCulture);
                                     break;
                                 case "y":
-                                    pos.InnerText = transform.localPosition.y.ToString();
+                                    pos.InnerText = transform.localPosition.y.ToString(CultureInfo.InvariantCulture);
                                     break;
                                 case "z":
-                                    pos.InnerText = transform.localPosition.z.ToString();
+                                    pos.InnerText = transform.localPosition.z.ToString(CultureInfo.InvariantCulture);
                                     break;
                             }
                         }
@@ -61,13 +62,13 @@ public class SaveLabelToXML : MonoBehaviour
                     {
                         XmlElement position = xmlDoc.CreateElement("Position");
                         XmlElement x = xmlDoc.CreateElement("x");
-                        x.InnerText = transform.localPosition.x.ToString();
+                        x.InnerText = transform.localPosition.x.ToString(CultureInfo.InvariantCulture);
 
                         XmlElement y = xmlDoc.CreateElement("y");
-                        y.InnerText = transform.localPosition.y.ToString();
+                        y.InnerText = transform.localPosition.y.ToString(CultureInfo.InvariantCulture);
 
                         XmlElement z = xmlDoc.CreateElement("z");
-                        z.InnerText = transform.localPosition.z.ToString();
+                        z.InnerText = transform.localPosition.z.ToString(CultureInfo.InvariantCulture);
 
                         position.AppendChild(x);
                         position.AppendChild(y);

@@ -104,6 +104,8 @@ namespace UnityEngine
     {
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
 
+        public bool IsInvoking() => Engine.invokes.Any(i => i.target == this);
+
         public static void print(object message) => Debug.Log(message);
     }
 
