@@ -6,10 +6,10 @@ public class pingPong : MonoBehaviour {
 	public float length = 5.0f;
 	
 	private int dx = 1;
-	private float currentXPos;
+	private float startXPos;
 	
 	public virtual void Start () {	
-		currentXPos = transform.position.x;
+		startXPos = transform.position.x;
 
 	}
 	
@@ -20,10 +20,10 @@ public class pingPong : MonoBehaviour {
 		transform.position = position;
 		
 		// Bounds are measured from the starting x, so motion stays within start ± length.
-		if(currentXPos < transform.position.x - length)
+		if(startXPos < transform.position.x - length)
 			dx = -1;
 				
-		if(currentXPos > transform.position.x + length)
+		if(startXPos > transform.position.x + length)
 			dx = 1;
 	}
     public virtual void Main() {}

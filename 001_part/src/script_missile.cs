@@ -15,8 +15,7 @@ public class Script_missile : MonoBehaviour {
 	
 	
 	public virtual void Update () {
-		float speed_Random = Time.deltaTime *randomSpeed;
-		transform.Translate(speed_Random, 0, 0);
+		transform.Translate(Time.deltaTime * randomSpeed, 0, 0);
 		// Each missile lives just over six seconds after Start.
 		if(Time.time > timeKill+6)
 			Destroy(gameObject);

@@ -13,8 +13,7 @@ public class script_missile_Launcher : MonoBehaviour {
 			// The first shot fires on the first frame after time zero, then one every fireRate
 			// seconds.
 			nextFire = Time.time + fireRate;
-			GameObject clone;
-			clone = (GameObject)Instantiate(projectile, transform.position, transform.rotation);
+			Instantiate(projectile, transform.position, transform.rotation);
 		}
 	}
     public virtual void Main() {}
