@@ -184,7 +184,7 @@ public class Label : MonoBehaviour
             
             if (parentTransform == null)
             {
-                Debug.Log("Error finding body part for an xml label " + label.humanSystem.ToString());
+                Debug.Log("Error finding body part for an xml label " + label.humanSystem);
                 continue;
             }
 
@@ -194,7 +194,7 @@ public class Label : MonoBehaviour
             newLabel.name = newLabelName;
             // Each system object needs a child named Labels; the label's grandparent is therefore
             // the system, which later code relies on.
-            newLabel.transform.parent = parentTransform.FindChild("Labels").transform;
+            newLabel.transform.parent = parentTransform.FindChild("Labels");
             newLabel.tag = "Label";
 
             newLabel.transform.localPosition = Vector3.zero;
@@ -283,7 +283,7 @@ public class Label : MonoBehaviour
                 // Pushes each label out to labelsRadius from a vertical axis through the body, at
                 // this object's height and the anchor's z. An anchor at distance 0.1 with radius
                 // 0.5 moves the label five times further out.
-                Vector3 point = t.GetChild(0).transform.position;
+                Vector3 point = t.GetChild(0).position;
 
                 float y = transform.position.y;
                 Vector3 point_at_height = new Vector3(body.position.x, y, point.z);
@@ -294,7 +294,7 @@ public class Label : MonoBehaviour
                 t.position = new_pos;
                 // Restores the anchor, which moved with its parent when the label was
                 // repositioned.
-                t.GetChild(0).transform.position = point;
+                t.GetChild(0).position = point;
             }
         }
     }

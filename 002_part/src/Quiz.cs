@@ -132,7 +132,7 @@ public class Quiz : MonoBehaviour
         while (selectedList.Count < quizOptions)
         {
             // Integer Range excludes the upper bound, so the index runs from 0 to Count - 1.
-            int random = Mathf.FloorToInt(Random.Range(0, filteredList.Count));
+            int random = Random.Range(0, filteredList.Count);
 
             // Question is nor repeated and is neither shortlisted
             if (!(selectedList.Contains(filteredList[random]) || filteredList[random].name ==  prevQuestion1 || filteredList[random].name == prevQuestion2 || filteredList[random].name == prevQuestion3 || filteredList[random].name == prevQuestion4))

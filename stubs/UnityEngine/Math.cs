@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine), which is not to be had here: its math types Vector2,
-// Vector3, Quaternion, Color, Ray, Mathf and Random, with the members the project calls. Quaternion
+// Vector3, Quaternion, Color, Ray and Random, with the members the project calls. Quaternion
 // work is handed to System.Numerics; Euler angles follow Unity's order (Z, then X, then Y).
 using System;
 using System.Globalization;
@@ -104,11 +104,6 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 
         public Vector3 GetPoint(float distance) => origin + direction * distance;
-    }
-
-    public static class Mathf
-    {
-        public static int FloorToInt(float f) => (int)MathF.Floor(f);
     }
 
     public static class Random
