@@ -16,31 +16,31 @@ public class SaveLabelToXML : MonoBehaviour
     public void WriteToXml()
     {
 		// Use the label updated
-        string labelString = type == LType.Body ? transform.name : transform.parent.name;
+        string labelName = type == LType.Body ? transform.name : transform.parent.name;
 
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.LoadXml(xmlTextAsset.text);
 
 		// Get the node you want by name
         XmlElement root = xmlDoc.DocumentElement;
-        bool flag = false;
+        bool found = false;
 
         // Expects root, then groups, then entries whose first child holds the label name.
-        XmlNodeList nodes1 = root.ChildNodes;
-        foreach (XmlNode n1 in nodes1)
+        XmlNodeList systemNodes = root.ChildNodes;
+        foreach (XmlNode systemNode in systemNodes)
         {
-            XmlNodeList nodes2 = n1.ChildNodes;
-            foreach (XmlNode n2 in nodes2)
+            XmlNodeList labelNodes = systemNode.ChildNodes;
+            foreach (XmlNode labelNode in labelNodes)
             {
                 // There is no break, so every entry with this name is updated.
-                if (n2.FirstChild.InnerText == labelString)
+                if (labelNode.FirstChild.InnerText == labelName)
                 {
-                    flag = true;
+                    found = true;
 
 					// Check if position sub node already exists, otherwise add a new one
-                    if (n2.LastChild.Name == "Position")
+                    if (labelNode.LastChild.Name == "Position")
                     {
-                        foreach (XmlNode pos in n2.LastChild.ChildNodes)
+                        foreach (XmlNode pos in labelNode.LastChild.ChildNodes)
                         {
                             // Only children named x, y and z are written. Any other child is left
                             // as it is.
@@ -74,15 +74,15 @@ public class SaveLabelToXML : MonoBehaviour
                         position.AppendChild(y);
                         position.AppendChild(z);
 
-                        n2.AppendChild(position);
+                        labelNode.AppendChild(position);
                     }
 
                 }
             }
         }
 
-        if(!flag)
-            print(labelString + " was not found in the XML file");
+        if(!found)
+            print(labelName + " was not found in the XML file");
 
 		print("Saved to file: Assets/Resources/" + xmlTextAsset.name + ".xml");
         // The path is relative to the working directory, so in the editor this rewrites the
