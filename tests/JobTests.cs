@@ -6,7 +6,7 @@ using Vuforia;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, each through the example's scene and commands.
+// One test a job the scripts offer, each through the example's scene and commands.
 public class JobTests : SceneTest
 {
     [Fact]
